@@ -36,13 +36,12 @@ public class GameController : MonoBehaviour {
 			{
 				deathCount += 1;
 			}
+		}
 
-			// Checked inside the loop, so it only fires once every entry has been counted or the
-			// raft has sunk.
-			if(deathCount == PlayersDrowned.Length || raftSinks == true)
-			{
-				GameOver();
-			}
+		// Checked once, after every entry has been counted, so the timer runs once a frame.
+		if(deathCount == PlayersDrowned.Length || raftSinks == true)
+		{
+			GameOver();
 		}
 	}
 
