@@ -82,12 +82,13 @@ namespace UnityEngine
 
 			// Pairs with a body between them (not the same one) that begin or stop to overlap.
 			var colliders = Engine.Live<Collider>().ToArray();
+			var bodies = colliders.Select(c => c.GetComponentInParent<Rigidbody>()).ToArray();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Length; i++)
 				for (int j = i + 1; j < colliders.Length; j++)
 				{
 					Collider a = colliders[i], b = colliders[j];
-					if (a.GetComponentInParent<Rigidbody>() == b.GetComponentInParent<Rigidbody>() || !a.Overlaps(b))
+					if (bodies[i] == bodies[j] || !a.Overlaps(b))
 						continue;
 					now.Add((a, b));
 					if (touching.Contains((a, b)))
