@@ -31,10 +31,11 @@ public class Game
 	public void Play(string line)
 	{
 		int frames = 1, colon = line.IndexOf(':');
-		if (colon > 0 && int.TryParse(line.Substring(0, colon), out frames))
+		if (colon > 0 && int.TryParse(line.Substring(0, colon), out int held))
+		{
+			frames = held;
 			line = line.Substring(colon + 1);
-		else
-			frames = 1;
+		}
 		var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		for (int i = 0; i < frames; i++)
 		{
