@@ -29,6 +29,7 @@ public class PlayerMovement : MonoBehaviour {
 
 	public bool isAirborne;
 	private Vector3 inputDirection;
+	private bool triggerHeld;
 	private Vector3 kickDirection;
 	private string xAxis;
 	private string yAxis;
@@ -121,23 +122,25 @@ public class PlayerMovement : MonoBehaviour {
 			Input.GetButtonDown("X_" + playerNumber) || 
 			Input.GetButtonDown("Y_" + playerNumber) || 
 			Input.GetButtonDown("LB_" + playerNumber) || 
-			Input.GetAxis("TriggersL_"+ playerNumber) != 0 || 
+			Input.GetAxis("TriggersL_"+ playerNumber) != 0 && !triggerHeld || 
 			Input.GetButtonDown("RB_" + playerNumber) || 
-			Input.GetAxis("TriggersR_"+ playerNumber) != 0)
+			Input.GetAxis("TriggersR_"+ playerNumber) != 0 && !triggerHeld)
 		{
 			ForceKick();
 		}
+		// A trigger kicks once a pull, like the buttons.
+		triggerHeld = Input.GetAxis("TriggersL_"+ playerNumber) != 0 || Input.GetAxis("TriggersR_"+ playerNumber) != 0;
 	}
 
 	protected void FixedUpdate()
 	{
 		// Uses the last input from Update, so physics steps between frames use the same stick
 		// direction.
-		inputDirection = Camera.main.transform.TransformDirection(inputDirection);
-		inputDirection.y = 0;
+		Vector3 moveDirection = Camera.main.transform.TransformDirection(inputDirection);
+		moveDirection.y = 0;
 		// Target speed is a third of the speed setting, so the default of 10 gives about 3.3 units
 		// per second.
-		Vector3 targetVelocity = new Vector3(inputDirection.normalized.x * speed /3, 0, inputDirection.normalized.z * speed /3);
+		Vector3 targetVelocity = new Vector3(moveDirection.normalized.x * speed /3, 0, moveDirection.normalized.z * speed /3);
 		
 		// Limits upward velocity to 0.25 so collisions cannot launch the player.
 		if (rigidBody.velocity.y > 0.25f)

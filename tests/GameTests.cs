@@ -137,6 +137,8 @@ public class GameTests
 		Assert.Equal(new Vector3(), Find<Rigidbody>("Raft").velocity);
 		Assert.True(Find<Rigidbody>("Player 1").velocity.x < 10);
 		Assert.Equal(1, Find<ParticleSystem>("Player 1").particleCount);
+		Play("3: TriggersR_1=1");
+		Assert.Equal(2, Find<ParticleSystem>("Player 1").particleCount);
 	}
 
 	[Fact]
