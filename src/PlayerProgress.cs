@@ -1,7 +1,7 @@
 public class PlayerProgress
 {
 	public int lastLevel;
-	public int lcurrentevel;
+	public int currentLevel;
 	
 	public static string PLAYERPREF_CURRENT_LEVEL = "currentLevel";
 
